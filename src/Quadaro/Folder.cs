@@ -1,0 +1,61 @@
+using System.IO;
+using System.Windows.Forms;
+
+namespace Quadaro
+{
+    static class Folder
+    {
+        // Open a dialog selection
+        public static void Select(ref TextBox Box, bool File, string RegistryKey)
+        {
+            DialogResult Result;
+            string Text = "";
+
+            // Processes pending messages before the modal dialog opens.
+            Application.DoEvents();
+
+            if (File)
+            {
+                OpenFileDialog Clients = new OpenFileDialog();
+                // File mode only accepts .exe files and always starts in C:\.
+                Clients.InitialDirectory = @"C:\";
+                Clients.Filter = "zEmu Clients|*.exe";
+
+                Result = Clients.ShowDialog();
+                // FileName is empty when the dialog is cancelled.
+                Text = Clients.FileName;
+
+                // Save in register
+                Regedit.Save(RegistryKey, Text);
+            }
+            else
+            {
+                FolderBrowserDialog Clients = new FolderBrowserDialog();
+                Clients.ShowNewFolderButton = false;
+                // Folder mode starts from the current box text, if it is a valid path.
+                Clients.SelectedPath = Box.Text;
+
+
+                Result = Clients.ShowDialog();
+                Text = Clients.SelectedPath;
+            }
+
+            // The box changes only on OK, so cancelling keeps the previous path.
+            if (Result == DialogResult.OK)
+            {
+                // Show the folder
+                Box.Text = Text;
+            }
+        }
+
+        // Open the last folder
+        public static void RegistryOpen(ref TextBox Box, string RegistryKey)
+        {
+            string OpenKey = Regedit.Open(RegistryKey);
+
+            // Saved open and existing
+            if (OpenKey != "" && File.Exists(OpenKey))
+                Box.Text = OpenKey;
+        }
+    }
+}
