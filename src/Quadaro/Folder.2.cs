@@ -5,23 +5,12 @@ using System;
 
 namespace Quadaro
 {
-	static class Folder
+	static partial class Folder
 	{
 		public static void RegistryOpen(ref TextBox Box)
 		{
 			// "ServerPath" is the default value name, shared with RegistrySave and Select.
 			Folder.RegistryOpen(ref Box, "ServerPath");
-		}
-		public static void RegistryOpen(ref TextBox Box, string Name)
-		{
-			string Result = Regedit.Open(Name);
-			// An empty result leaves the box unchanged, so a first run keeps whatever text the box
-			// already had.
-			if(Result != "")
-			{
-				Box.Text = Result;
-			}
-			return;
 		}
 		public static void RegistrySave(string Value)
 		{
@@ -35,48 +24,6 @@ namespace Quadaro
 		public static void Select(ref TextBox Box)
 		{
 			Select(ref Box, false, "ServerPath");
-		}
-		/// <summary>
-		/// In folder mode the user picks any file, and its directory becomes ServerPath. In file
-		/// mode the full file path is kept, but only its directory is saved to the registry.
-		/// </summary>
-		public static void Select(ref TextBox Box, bool IsFile, string Name)
-		{
-			OpenFileDialog Select = new OpenFileDialog();
-			Select.Multiselect = false;
-			Select.Filter = "Executable file (*.exe)|*.exe|All files (*.*)|*.*";
-			Select.InitialDirectory = Box.Text;
-			if(IsFile == true)
-			{
-				if(Box.Text != "")
-				{
-					Select.InitialDirectory = Path.GetDirectoryName(Box.Text);
-				}
-			}
-			// Dialog and path errors are shown to the user and not rethrown, so ServerPath and the
-			// box stay as they were.
-			try
-			{
-				if(Select.ShowDialog() == DialogResult.OK)
-				{
-					if(IsFile == true)
-					{
-						Folder.ServerPath = Select.FileName;
-						Folder.RegistrySave(Path.GetDirectoryName(Folder.ServerPath), Name);
-					}
-				else
-					{
-						Folder.ServerPath = Path.GetDirectoryName(Select.FileName);
-						Folder.RegistrySave(Folder.ServerPath, Name);
-					}
-					Box.Text = Folder.ServerPath;
-				}
-			}
-			catch (Exception Exept)
-			{
-				MessageBox.Show(Exept.Message);
-			}
-			return;
 		}
 		
 		public static bool Server()

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Quadaro
 {
-    static class Folder
+    static partial class Folder
     {
         // Open a dialog selection
         public static void Select(ref TextBox Box, bool File, string RegistryKey)
