@@ -89,7 +89,7 @@ namespace Table
                     int Integer = 0;
 
                     // Analyze
-                    while (Begin + 201 < Data.Length)
+                    while (Begin + 201 < Data.Length / 2)
                     {
                         // Extract ID
                         string ID   = Hexadecimal.HexSubstring(Data, Begin, 4);

@@ -62,6 +62,16 @@ namespace Table.Tests
         }
 
         [Fact]
+        public void BrowseStopsAtTheEndOfTheFile()
+        {
+            string FileName = Client(0x100, false, "Sword", "Great axe", "Shield");
+            DataTable Results = Parse(FileName, "100");
+            File.Delete(FileName);
+
+            Assert.Equal(3, Results.Rows.Count);
+        }
+
+        [Fact]
         public void StartRestoresTheSavedClientOnlyIfItExists()
         {
             string FileName = Path.GetTempFileName();
