@@ -133,7 +133,7 @@ namespace Quadaro
 						Length = Hexadecimal.HexExtract32(Block, Pos, 1);
 						Pos += 1;
 						Save = Hexadecimal.HexExtract32(Hexadecimal.HexSubstring(Block, Pos, 4), 0, 4);
-						Pos += Save;
+						Pos += Length;
 					}
 				}
 				Tag = Hexadecimal.HexExtract32(Block, Pos, 1);
