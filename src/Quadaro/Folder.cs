@@ -38,6 +38,13 @@ namespace Quadaro
 
                 Result = Clients.ShowDialog();
                 Text = Clients.SelectedPath;
+
+                // The chosen folder becomes the server path, saved under the given name
+                if (Result == DialogResult.OK)
+                {
+                    Folder.ServerPath = Text;
+                    Regedit.Save(RegistryKey, Text);
+                }
             }
 
             // The box changes only on OK, so cancelling keeps the previous path.
@@ -54,7 +61,7 @@ namespace Quadaro
             string OpenKey = Regedit.Open(RegistryKey);
 
             // Saved open and existing
-            if (OpenKey != "" && File.Exists(OpenKey))
+            if (OpenKey != "" && (File.Exists(OpenKey) || Directory.Exists(OpenKey)))
                 Box.Text = OpenKey;
         }
     }
