@@ -44,6 +44,7 @@ namespace Table.Tests
                 Field<TextBox>(Form, "PathBox").Text = FileName;
                 Field<TextBox>(Form, "StartBox").Text = Start;
                 typeof(Table).GetMethod("Work", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, null);
+                File.Delete(FileName);
                 Assert.True(Field<Button>(Form, "BrowseButton").Enabled);
                 return (DataTable)Field<DataGridView>(Form, "ResultGrid").DataSource;
             }
@@ -52,9 +53,7 @@ namespace Table.Tests
         [Fact]
         public void BrowseListsTheRecordsUpToAnEmptyID()
         {
-            string FileName = Client(0x100, true, "Sword", "Great axe", "Shield");
-            DataTable Results = Parse(FileName, "100");
-            File.Delete(FileName);
+            DataTable Results = Parse(Client(0x100, true, "Sword", "Great axe", "Shield"), "100");
 
             Assert.Equal(3, Results.Rows.Count);
             Assert.Equal(new object[] { 1, "1", "01100000", "Great axe", "True" }, Results.Rows[1].ItemArray);
@@ -64,11 +63,7 @@ namespace Table.Tests
         [Fact]
         public void BrowseStopsAtTheEndOfTheFile()
         {
-            string FileName = Client(0x100, false, "Sword", "Great axe", "Shield");
-            DataTable Results = Parse(FileName, "100");
-            File.Delete(FileName);
-
-            Assert.Equal(3, Results.Rows.Count);
+            Assert.Equal(3, Parse(Client(0x100, false, "Sword", "Great axe", "Shield"), "100").Rows.Count);
         }
 
         [Fact]
