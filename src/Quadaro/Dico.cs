@@ -12,9 +12,9 @@ namespace Quadaro
             // never reach the collector.
             if (Name != "" && Head != 0 && Checksum != 0)
             {
-                // The key is the Base64 of the name followed by the decimal head and checksum, so
-                // the same item gets the same key every time.
-                string Key = Hexadecimal.HexKey(Name + Head.ToString() + Checksum.ToString());
+                // The key is the Base64 of the name, decimal head and checksum joined by "|", so
+                // the same item gets the same key every time, and no other item gets it.
+                string Key = Hexadecimal.HexKey(Name + "|" + Head.ToString() + "|" + Checksum.ToString());
                 if (!Collector.ContainsKey(Key))
                 {
                     // List layout: name, head, checksum, then one or more characters that hold the

@@ -16,7 +16,7 @@ namespace Quadaro
         // Open a file
         public static String OpenBinary(String FileName, int Length)
         {
-            // Throws on a missing file. Table.Work catches this silently.
+            // Throws on a missing file. Table.Work catches this and shows its message.
             if (!File.Exists(FileName))
                 throw new Exception("The file doesn't exist");
 
@@ -44,6 +44,7 @@ namespace Quadaro
                     BytesRead++;
                 }
             }
+            F.Close();
             byte[] NewBufff = new byte[BytesRead];
             Array.Copy(Buffer, NewBufff, BytesRead);
 

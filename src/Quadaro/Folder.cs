@@ -25,8 +25,9 @@ namespace Quadaro
                 // FileName is empty when the dialog is cancelled.
                 Text = Clients.FileName;
 
-                // Save in register
-                Regedit.Save(RegistryKey, Text);
+                // Save in register, only on OK
+                if (Result == DialogResult.OK)
+                    Regedit.Save(RegistryKey, Text);
             }
             else
             {

@@ -29,7 +29,7 @@ namespace Quadaro
             // With Line, the text is appended to the existing content followed by a newline.
             // Otherwise it replaces the content.
             if (Line)
-                Text = Box.Text + Text + System.Environment.NewLine;
+                Text = GetText(ref Box) + Text + System.Environment.NewLine;
 
             UpdateText(ref Box, Text);
         }

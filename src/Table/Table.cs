@@ -53,10 +53,10 @@ namespace Table
             String Data;
             
             // Start position
-            String Start = this.StartBox.Text;
-            // Only hex digits are accepted, with no 0x prefix. More than eight digits would
-            // overflow the uint conversion below.
-            Match Nway = Regex.Match(Start, @"^[0-9a-f]+$", RegexOptions.IgnoreCase);
+            String Start = UI.GetText(ref this.StartBox);
+            // Only one to eight hex digits are accepted, with no 0x prefix, so the uint conversion
+            // below cannot overflow.
+            Match Nway = Regex.Match(Start, @"^[0-9a-f]{1,8}$", RegexOptions.IgnoreCase);
 
             if (!Nway.Success)
             {
@@ -67,7 +67,7 @@ namespace Table
                 // Start
                 uint Begin = Convert.ToUInt32(Start, 16);
 
-                // Any parse or file error is swallowed. The controls below are re-enabled in every
+                // Any parse or file error is shown. The controls below are re-enabled in every
                 // case.
                 try
                 {
@@ -83,7 +83,7 @@ namespace Table
                     this.Results.Columns.Add(new DataColumn("2H (inv. flag)", System.Type.GetType("System.String")));
 
                     // Open file
-                    Data = FileReader.OpenBinary(this.PathBox.Text);
+                    Data = FileReader.OpenBinary(UI.GetText(ref this.PathBox));
 
                     // Zero-based record number, shown in decimal and in hex (26 becomes "1A").
                     int Integer = 0;
@@ -130,7 +130,10 @@ namespace Table
                     UI.DataGridResult(ref this.ResultGrid, this.Results);
 
                 }
-                catch { }
+                catch (Exception Ex)
+                {
+                    MessageBox.Show(Ex.Message, "Error !", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
 
             // Update interaction

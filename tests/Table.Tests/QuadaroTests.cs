@@ -208,6 +208,8 @@ namespace Table.Tests
             string FileName = Path.GetTempFileName();
             File.WriteAllBytes(FileName, Data);
             string Content = FileReader.OpenBinary(FileName);
+            // Closed again, so the file can be written
+            File.WriteAllBytes(FileName, Data);
             File.Delete(FileName);
 
             Assert.Equal(BitConverter.ToString(Data).Replace("-", ""), Content);

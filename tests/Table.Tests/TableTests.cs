@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
@@ -35,6 +36,31 @@ namespace Table.Tests
             return FileName;
         }
 
+        // Runs Action, closing each modal window (message box, file dialog) that it opens, and gives their captions
+        static List<string> Dismissing(Action Action)
+        {
+            List<string> Captions = new List<string>();
+            using (Timer Timer = new Timer { Interval = 100 })
+            {
+                Timer.Tick += delegate
+                {
+                    foreach (Form Open in Application.OpenForms)
+                        if (Open.Modal)
+                        {
+                            Captions.Add(Open.Text);
+                            Open.Close();
+                            return;
+                        }
+                };
+                Timer.Start();
+                Action();
+            }
+            return Captions;
+        }
+
+        // Captions of the messages that the last Parse showed
+        static List<string> Shown;
+
         // Runs what the Browse handler starts, on the given client and start, and gives the grid's table
         static DataTable Parse(string FileName, string Start)
         {
@@ -43,7 +69,7 @@ namespace Table.Tests
                 Form.Show();
                 Field<TextBox>(Form, "PathBox").Text = FileName;
                 Field<TextBox>(Form, "StartBox").Text = Start;
-                typeof(Table).GetMethod("Work", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, null);
+                Shown = Dismissing(() => typeof(Table).GetMethod("Work", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, null));
                 File.Delete(FileName);
                 Assert.True(Field<Button>(Form, "BrowseButton").Enabled);
                 return (DataTable)Field<DataGridView>(Form, "ResultGrid").DataSource;
@@ -64,6 +90,23 @@ namespace Table.Tests
         public void BrowseStopsAtTheEndOfTheFile()
         {
             Assert.Equal(3, Parse(Client(0x100, false, "Sword", "Great axe", "Shield"), "100").Rows.Count);
+            Assert.Empty(Shown);
+        }
+
+        [Fact]
+        public void BrowseRefusesAStartOfMoreThanEightDigits()
+        {
+            Assert.Null(Parse(Client(0x100, true, "Sword"), "123456789"));
+            Assert.Equal(new[] { "Error !" }, Shown);
+        }
+
+        [Fact]
+        public void BrowseCancelledKeepsTheSavedClient()
+        {
+            Regedit.Save("ClientPath", "client.exe");
+            TextBox Box = new TextBox();
+            Assert.Equal(new[] { "Open" }, Dismissing(() => Folder.Select(ref Box, true, "ClientPath")));
+            Assert.Equal("client.exe", Regedit.Open("ClientPath"));
         }
 
         [Fact]
