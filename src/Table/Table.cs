@@ -56,9 +56,9 @@ namespace Table
             String Start = UI.GetText(ref this.StartBox);
             // Only one to eight hex digits are accepted, with no 0x prefix, so the uint conversion
             // below cannot overflow.
-            Match Nway = Regex.Match(Start, @"^[0-9a-f]{1,8}$", RegexOptions.IgnoreCase);
+            Match HexStart = Regex.Match(Start, @"^[0-9a-f]{1,8}$", RegexOptions.IgnoreCase);
 
-            if (!Nway.Success)
+            if (!HexStart.Success)
             {
                 MessageBox.Show("Invalid start, it must be an hexadecimal number.", "Error !", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -86,7 +86,7 @@ namespace Table
                     Data = FileReader.OpenBinary(UI.GetText(ref this.PathBox));
 
                     // Zero-based record number, shown in decimal and in hex (26 becomes "1A").
-                    int Integer = 0;
+                    int Record = 0;
 
                     // Analyze
                     while (Begin + 201 < Data.Length / 2)
@@ -101,20 +101,20 @@ namespace Table
                         // New row
                         DataRow Row = this.Results.NewRow();
 
-                        // ID Hex
-                        string IDHex = Integer.ToString("X");
+                        // Record number in hex
+                        string RecordHex = Record.ToString("X");
 
                         // Build the row
-                        Row["#"] = Integer;
+                        Row["#"] = Record;
                         // Record layout in bytes: ID at 0 (4 bytes), name at 4 (31 bytes,
                         // zero-terminated), flag byte at 124. The stride is 788.
-                        Row["# (hex)"] = IDHex;
+                        Row["# (hex)"] = RecordHex;
                         Row["ID"] = ID;
                         // A name filling all 31 bytes without a zero byte is shown at full length.
                         Row["Name"] = Hexadecimal.HexToASCII(Hexadecimal.HexSubstring(Data, Begin + 4, 31));
                         // Stored as the text "True" or "False", because the column is typed as a
                         // string.
-                        Row["2H (inv. flag)"] = (Hexadecimal.HexSubstring(Data, Begin + 62 * 2, 1) == "06").ToString();
+                        Row["2H (inv. flag)"] = (Hexadecimal.HexSubstring(Data, Begin + 124, 1) == "06").ToString();
 
                         // Add the row
                         this.Results.Rows.Add(Row);
@@ -123,7 +123,7 @@ namespace Table
                         Begin += 788;
 
                         // Increment +1
-                        Integer += 1;
+                        Record += 1;
                     }
 
                     // Update
