@@ -124,7 +124,7 @@ namespace Quadaro
             Button.Invoke(new InvokeButtonCallBack(InvokeButton), Parameters);
         }
 
-        // InvokeRO
+        // Invoke method
         public static void InvokeButton(ref Button Button, Boolean Enable)
         {
             Button.Enabled = Enable;
@@ -139,11 +139,11 @@ namespace Quadaro
         {
             object[] Parameters = new object[] { Picker, Enable };
 
-            Picker.Invoke(new InvokePickerCallBack(PickerButton), Parameters);
+            Picker.Invoke(new InvokePickerCallBack(InvokePicker), Parameters);
         }
 
-        // InvokeRO
-        public static void PickerButton(ref DateTimePicker Picker, Boolean Enable)
+        // Invoke method
+        public static void InvokePicker(ref DateTimePicker Picker, Boolean Enable)
         {
             Picker.Enabled = Enable;
         }
@@ -160,7 +160,7 @@ namespace Quadaro
             Check.Invoke(new InvokeCheckCallBack(InvokeCheck), Parameters);
         }
 
-        // InvokeRO
+        // Invoke method
         public static void InvokeCheck(ref CheckBox Check, Boolean Enable)
         {
             Check.Enabled = Enable;
@@ -182,7 +182,7 @@ namespace Quadaro
             Grid.Invoke(new InvokeDataGridResultCallBack(InvokeDataGridResult), Parameters);
         }
 
-        // Redraw the results grid
+        // Set the results table
         public static void InvokeDataGridResult(ref DataGridView Grid, DataTable Results)
         {
             Grid.DataSource = Results;
