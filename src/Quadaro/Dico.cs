@@ -19,14 +19,14 @@ namespace Quadaro
                 {
                     // List layout: name, head, checksum, then one or more characters that hold the
                     // item.
-                    ArrayList Temp = new ArrayList();
-                    Temp.Add(Name);             // Name of the item
-                    Temp.Add(Head.ToString());  // Head
-                    Temp.Add(Checksum.ToString()); // Checksum
-                    Temp.Add(Character);     // Character
+                    ArrayList Entry = new ArrayList();
+                    Entry.Add(Name);             // Name of the item
+                    Entry.Add(Head.ToString());  // Head
+                    Entry.Add(Checksum.ToString()); // Checksum
+                    Entry.Add(Character);     // Character
 
                     // Add the result
-                    Collector.Add(Key, Temp);
+                    Collector.Add(Key, Entry);
 
                     // True only when a new item key is created. Adding a character to an existing
                     // key returns false, so callers count distinct items.

@@ -45,12 +45,12 @@ namespace Quadaro
                 }
             }
             F.Close();
-            byte[] NewBufff = new byte[BytesRead];
-            Array.Copy(Buffer, NewBufff, BytesRead);
+            byte[] NewBuffer = new byte[BytesRead];
+            Array.Copy(Buffer, NewBuffer, BytesRead);
 
             // Returns uppercase hex with two characters per byte and no separators. All
             // Hexadecimal offsets rely on this.
-            return BitConverter.ToString(NewBufff).Replace("-", "");
+            return BitConverter.ToString(NewBuffer).Replace("-", "");
         }
     }
 }

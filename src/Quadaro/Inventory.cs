@@ -10,7 +10,7 @@ namespace Quadaro
 		public static int Parse(string Character, string Content, ref Dictionary<string, ArrayList> Collector)
 		{
 			UInt32 Count, TotalSize, Pos, Save;
-			UInt32 SizeA, SizeD, Index, Temp, DataSize;
+			UInt32 SizeA, SizeD, Index, RecordStart, DataSize;
 			UInt32 Amount, Length, Mark, Next;
 			UInt32 Tag, Fixed, Kind;
 			string ID;
@@ -37,17 +37,17 @@ namespace Quadaro
 				return 0;
 			}
 			Block = Hexadecimal.HexSubstring(Content, Header + 12, TotalSize);
-			Temp = 0;
-			// Temp moves forward by each record's declared size. Any record can be skipped with
+			RecordStart = 0;
+			// RecordStart moves forward by each record's declared size. Any record can be skipped with
 			// continue, and the next record still starts at the right place.
 			for(UInt32 Idx = 0; Idx < Count; Idx++)
 			{
 				Amount = 0;
 				Save = 0;
 				ID = "";
-				Pos = Temp;
+				Pos = RecordStart;
 				SizeA = Hexadecimal.HexExtract32(Block, Pos, 4);
-				Temp += SizeA;
+				RecordStart += SizeA;
 				Pos += 4;
 				SizeD = Hexadecimal.HexExtract32(Block, Pos, 1);
 				// A marker value of 1 means two extra bytes, and SizeD lowers the expected Index
