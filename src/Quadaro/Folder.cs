@@ -31,14 +31,14 @@ namespace Quadaro
             }
             else
             {
-                FolderBrowserDialog Clients = new FolderBrowserDialog();
-                Clients.ShowNewFolderButton = false;
+                FolderBrowserDialog Servers = new FolderBrowserDialog();
+                Servers.ShowNewFolderButton = false;
                 // Folder mode starts from the current box text, if it is a valid path.
-                Clients.SelectedPath = Box.Text;
+                Servers.SelectedPath = Box.Text;
 
 
-                Result = Clients.ShowDialog();
-                Text = Clients.SelectedPath;
+                Result = Servers.ShowDialog();
+                Text = Servers.SelectedPath;
 
                 // The chosen folder becomes the server path, saved under the given name
                 if (Result == DialogResult.OK)

@@ -104,7 +104,7 @@ namespace Quadaro
             uint Extra = Hexadecimal.Experience(Content, ExtraOffset);
             // Multiple is 2^32, so the result is Power * 2^32 + Extra. Power 1 and Extra 5 give
             // 4294967301.
-            ulong Multiple = (ulong)Convert.ToUInt64("FFFFFFFF", 16) + 1;
+            ulong Multiple = Convert.ToUInt64("FFFFFFFF", 16) + 1;
             return Multiple * Power + Extra;
         }
     }

@@ -149,7 +149,7 @@ namespace Quadaro
                                             }
 
                                             a18 = Hexadecimal.HexExtract32(Inventory, Pos, 1);
-                                            // As at 724, 131 is only valid when the 187 field was
+                                            // As with a15, 131 is only valid when the 187 field was
                                             // present.
                                             if (a18 == 135 || (a13 == 187 && a18 == 131))
                                             {
