@@ -38,8 +38,8 @@ namespace Quadaro
 			}
 			Block = Hexadecimal.HexSubstring(Content, Header + 12, TotalSize);
 			RecordStart = 0;
-			// RecordStart moves forward by each record's declared size. Any record can be skipped with
-			// continue, and the next record still starts at the right place.
+			// RecordStart moves forward by each record's declared size. Any record can be skipped
+			// with continue, and the next record still starts at the right place.
 			for(UInt32 Idx = 0; Idx < Count; Idx++)
 			{
 				Amount = 0;
